@@ -22,16 +22,15 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
             DependencyProperty.Register("SQLTextEditor", typeof(SQLTextEditorCtrlQSOSS), typeof(wpfSQLTextEditor),
                 new FrameworkPropertyMetadata((SQLTextEditorCtrlQSOSS)null));
 
-        public bool ReadOnly
+        public bool? ReadOnly
         {
-            get { return (bool)GetValue(ReadOnlyProperty); }
+            get { return (bool?)GetValue(ReadOnlyProperty); }
             set { SetValue(ReadOnlyProperty, value); }
         }
 
         /// <summary>
         /// Registered as bool? with a null default so the inner editor's own setting stays in force
-        /// until a host assigns a value. The bool getter above would fail while the value is still
-        /// null.
+        /// until a host assigns a value.
         /// </summary>
         public static readonly DependencyProperty ReadOnlyProperty =
             DependencyProperty.Register("ReadOnly", typeof(bool?), typeof(wpfSQLTextEditor), new UIPropertyMetadata(null, OnReadOnlyPropertyChanged));
@@ -86,15 +85,14 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
             DoHighlightBySQLText(d);
         }
 
-        public string HighlightByPoint
+        public System.Windows.Point HighlightByPoint
         {
-            get { return (string)GetValue(HighlightByPointProperty); }
+            get { return (System.Windows.Point)GetValue(HighlightByPointProperty); }
             set { SetValue(HighlightByPointProperty, value); }
         }
 
         /// <summary>
-        /// Registered as a Point with (-1, -1) meaning no position, while the CLR wrapper above is
-        /// typed as string.
+        /// Registered as a Point with (-1, -1) meaning no position.
         /// </summary>
         public static readonly DependencyProperty HighlightByPointProperty =
             DependencyProperty.Register("HighlightByPoint", typeof(System.Windows.Point), typeof(wpfSQLTextEditor), new UIPropertyMetadata(new System.Windows.Point(-1, -1), OnHighlightByPointPropertyChanged));
@@ -105,9 +103,9 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
         }
 
         #region ShowOpenInSQLInspectorMenuItem Property
-        public bool ShowOpenInSQLInspectorMenuItem
+        public bool? ShowOpenInSQLInspectorMenuItem
         {
-            get { return (bool)GetValue(ShowOpenInSQLInspectorMenuItemProperty); }
+            get { return (bool?)GetValue(ShowOpenInSQLInspectorMenuItemProperty); }
             set { SetValue(ShowOpenInSQLInspectorMenuItemProperty, value); }
         }
 
@@ -125,9 +123,9 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
         #endregion
 
         #region ShowSavetoRepositoryBtn Property
-        public bool ShowSavetoRepositoryBtn
+        public bool? ShowSavetoRepositoryBtn
         {
-            get { return (bool)GetValue(ShowSavetoRepositoryBtnProperty); }
+            get { return (bool?)GetValue(ShowSavetoRepositoryBtnProperty); }
             set { SetValue(ShowSavetoRepositoryBtnProperty, value); }
         }
 
@@ -146,9 +144,9 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
 
         #region ShowOptimizeBatchMenuItem Property
         //ShowOptimizeBatchMenuItem
-        public bool ShowOptimizeBatchMenuItem
+        public bool? ShowOptimizeBatchMenuItem
         {
-            get { return (bool)GetValue(ShowOptimizeBatchMenuItemProperty); }
+            get { return (bool?)GetValue(ShowOptimizeBatchMenuItemProperty); }
             set { SetValue(ShowOptimizeBatchMenuItemProperty, value); }
         }
 
@@ -167,9 +165,9 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
 
         #region ShowOptimizeInQueueBtn Property
         //ShowOptimizeInQueueBtn
-        public bool ShowOptimizeInQueueBtn
+        public bool? ShowOptimizeInQueueBtn
         {
-            get { return (bool)GetValue(ShowOptimizeInQueueBtnProperty); }
+            get { return (bool?)GetValue(ShowOptimizeInQueueBtnProperty); }
             set { SetValue(ShowOptimizeInQueueBtnProperty, value); }
         }
 
@@ -188,9 +186,9 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
 
         #region ShowOptimizeGroupMenuItem Property
         //ShowOptimizeGroupMenuItem
-        public bool ShowOptimizeGroupMenuItem
+        public bool? ShowOptimizeGroupMenuItem
         {
-            get { return (bool)GetValue(ShowOptimizeGroupMenuItemProperty); }
+            get { return (bool?)GetValue(ShowOptimizeGroupMenuItemProperty); }
             set { SetValue(ShowOptimizeGroupMenuItemProperty, value); }
         }
 
@@ -208,9 +206,9 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
         #endregion
 
         #region ShowOptimizeInSQLabBtn Property
-        public bool ShowOptimizeInSQLabBtn
+        public bool? ShowOptimizeInSQLabBtn
         {
-            get { return (bool)GetValue(ShowOptimizeInSQLabBtnProperty); }
+            get { return (bool?)GetValue(ShowOptimizeInSQLabBtnProperty); }
             set { SetValue(ShowOptimizeInSQLabBtnProperty, value); }
         }
 
