@@ -20,7 +20,7 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
         // This allows the contained user control to interact with other WPF values.
         private static readonly DependencyProperty SQLTextEditorProperty =
             DependencyProperty.Register("SQLTextEditor", typeof(SQLTextEditorCtrlQSOSS), typeof(wpfSQLTextEditor),
-                new FrameworkPropertyMetadata((SQLTextEditorCtrlQSOSS)null));
+                new FrameworkPropertyMetadata(null));
 
         public bool? ReadOnly
         {
@@ -350,20 +350,20 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
                     // Seeds the minimum with the first entry; the count check above guarantees
                     // there is one. The strict ">" keeps the earliest match when two distances are
                     // equal.
-                    KeyValuePair<int, double> hMinKeyVakye = hSQLTextEuclideanDistance.First();
+                    KeyValuePair<int, double> hMinKeyValue = hSQLTextEuclideanDistance.First();
                     foreach(KeyValuePair<int, double> item in hSQLTextEuclideanDistance)
                     { // select minimum 
-                        if(hMinKeyVakye.Value > item.Value)
+                        if(hMinKeyValue.Value > item.Value)
                         {
-                            hMinKeyVakye = item;
+                            hMinKeyValue = item;
                         }
                     }
                     // The length passed is end minus start, so a match from 12 to 22 highlights 10
                     // characters starting at 12.
-                    control.AddHighlightIndicator(hSQLTextSplitOffSet[hMinKeyVakye.Key][0],
-                                                  hSQLTextSplitOffSet[hMinKeyVakye.Key][1] - hSQLTextSplitOffSet[hMinKeyVakye.Key][0],
+                    control.AddHighlightIndicator(hSQLTextSplitOffSet[hMinKeyValue.Key][0],
+                                                  hSQLTextSplitOffSet[hMinKeyValue.Key][1] - hSQLTextSplitOffSet[hMinKeyValue.Key][0],
                                                   Color.LightGreen);
-                    control.GotoCaret(hSQLTextSplitOffSet[hMinKeyVakye.Key][0]);
+                    control.GotoCaret(hSQLTextSplitOffSet[hMinKeyValue.Key][0]);
                 }
                 else
                 {
