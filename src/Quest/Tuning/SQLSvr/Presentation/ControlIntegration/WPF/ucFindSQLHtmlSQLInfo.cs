@@ -23,11 +23,9 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
         {
             if (!IsLoadedSQLInfo)
             {
-                THtmlPage FHtmlPage = null;
-
                 //Set the page zero, classification information.  This is a little more complex so we just go ahead and 
                 //do it ourselves
-                FHtmlPage = new THtmlPage(pageFilenamePrefix + HtmlPageID.PAGE_ZERO.ToString());
+                THtmlPage FHtmlPage = new THtmlPage(pageFilenamePrefix + HtmlPageID.PAGE_ZERO.ToString());
                 FHtmlPage.PageTile = "Classification";
                 FHtmlPageList.Add(FHtmlPage);
                 // The page-zero index is passed as the page to load. The empty string stands in

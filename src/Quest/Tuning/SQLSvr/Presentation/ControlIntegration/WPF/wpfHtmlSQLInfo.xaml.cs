@@ -40,7 +40,7 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
         /// </summary>
         private static void OnSQLInformationPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            string tileGroupPrefix = HTMLFilePrefix.LangTran("HTMLFilenamePrefix_FindSQL");
+            string pageFilenamePrefix = HTMLFilePrefix.LangTran("HTMLFilenamePrefix_FindSQL");
             if (e.NewValue != null)
             {
                 Dictionary<HtmlPageID, string> SQLInfo = (Dictionary<HtmlPageID, string>)e.NewValue;
@@ -51,21 +51,19 @@ namespace Quest.Tuning.SQLSvr.Presentation.ControlIntegration.WPF
                 // order follows the dictionary's key enumeration.
                 foreach (HtmlPageID pageID in SQLInfo.Keys)
                 {
-                    FHtmlPage = null;
-                    // The old reference is dropped before each new page is created.
-                    FHtmlPage = new THtmlPage(tileGroupPrefix + pageID.ToString());
+                    FHtmlPage = new THtmlPage(pageFilenamePrefix + pageID.ToString());
                     FHtmlPage.XmlDoc = SQLInfo[pageID];
                     FHtmlPageList.Add(FHtmlPage);
                 }
                 ucFindSQLHtmlSQLInfo uc = (ucFindSQLHtmlSQLInfo)d.GetValue(HtmlSQLInfoEditorProperty);
                 // The hosted control is stored in the constructor, which always runs before
                 // bindings apply. So unlike the plan wrapper, there is no design-mode guard here.
-                uc.UpdateSQLInformation(tileGroupPrefix, FHtmlPageList);
+                uc.UpdateSQLInformation(pageFilenamePrefix, FHtmlPageList);
             }
             else
             {
                 ucFindSQLHtmlSQLInfo uc = (ucFindSQLHtmlSQLInfo)d.GetValue(HtmlSQLInfoEditorProperty);
-                uc.Clear(tileGroupPrefix);
+                uc.Clear(pageFilenamePrefix);
             }
         }
 
